@@ -11,7 +11,7 @@ namespace KNmGperiBD.Tests
 {
     public class Servidor : IDisposable
     {
-        public readonly ServiceHost Host;
+        readonly ServiceHost Host;
         public readonly string Puerto;
 
         public Servidor() : this(600) { }
@@ -26,11 +26,11 @@ namespace KNmGperiBD.Tests
             Host = ServicioKNmGperi.Abrir(puerto, segundosInactividad);
         }
 
-        public KNmGperi Conectar(string usuario = "ana")
+        public KNmGperi Conectar()
         {
             var gperi = new KNmGperi();
             gperi.Set_Appserver("localhost", Puerto);
-            Assert.Equal(0, gperi.ProgramLogin(new object[] { usuario }, out object salida, out string error));
+            Assert.Equal(0, gperi.ProgramLogin(new object[] { "ana" }, out object salida, out string error));
             return gperi;
         }
 
