@@ -33,7 +33,7 @@ namespace KNmGperiWCF
         public static ServiceHost Abrir(int puerto, int segundosInactividad)
         {
             var host = new ServiceHost(typeof(ServicioKNmGperi), new Uri("net.tcp://localhost:" + puerto));
-            var binding = new NetTcpBinding(SecurityMode.None) { ReceiveTimeout = TimeSpan.FromSeconds(segundosInactividad) };
+            var binding = new NetTcpBinding(SecurityMode.Transport) { ReceiveTimeout = TimeSpan.FromSeconds(segundosInactividad) };
             host.AddServiceEndpoint(typeof(IKNmGperiWCF), binding, "KNmGperiWCF");
             host.Description.Behaviors.Find<ServiceDebugBehavior>().IncludeExceptionDetailInFaults = true;
             host.Open();

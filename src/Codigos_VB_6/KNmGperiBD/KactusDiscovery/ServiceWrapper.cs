@@ -11,7 +11,7 @@ namespace KactusDiscovery
         public ServiceWrapper(String valueA, String valueB)
         {
             string direccion = "net.tcp://" + valueA + ":" + valueB + "/" + typeof(T).Name.Substring(1);
-            var factory = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.None), new EndpointAddress(direccion));
+            var factory = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.Transport), new EndpointAddress(direccion));
             Channel = factory.CreateChannel();
         }
     }
