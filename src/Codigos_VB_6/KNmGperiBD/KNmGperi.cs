@@ -9,7 +9,7 @@ namespace KNmGperiBD
     [Guid("1C567A51-287D-4AA9-ACD0-A7A597939CD7")]
     public interface IRemoteGateway
     {
-        void Set_Appserver(String valueA, String valueB);
+        void Set_Appserver(String pStServidor, String pStPuerto);
         int ProgramLogin(object p_data_in, out object p_data_out, out String p_txtError);
         int Generic(object pDataIN, out object pDataOUT);
         System.DateTime BuscarFechaServidor();
@@ -32,8 +32,8 @@ namespace KNmGperiBD
         object g_data_in;
         object g_data_out;
         string g_Txterror;
-        string g_valueA;
-        string g_valueB;
+        string g_Servidor;
+        string g_Puerto;
 
         public KNmGperi()
         {
@@ -43,7 +43,7 @@ namespace KNmGperiBD
 
         private void InicializaServer()
         {
-            Set_Appserver(g_valueA, g_valueB);
+            Set_Appserver(g_Servidor, g_Puerto);
 
             if (ProgramLogin(g_data_in, out g_data_out, out g_Txterror) == 1)
             {
@@ -574,12 +574,12 @@ namespace KNmGperiBD
 
         #endregion
 
-        public void Set_Appserver(String valueA, String valueB)
+        public void Set_Appserver(String pStServidor, String pStPuerto)
         {
-            g_valueA = valueA;
-            g_valueB = valueB;
+            g_Servidor = pStServidor;
+            g_Puerto = pStPuerto;
             
-            var wrapper = new ServiceWrapper<KNmGperiBD.ServiceReference.IKNmGperiWCF>(valueA, valueB);
+            var wrapper = new ServiceWrapper<KNmGperiBD.ServiceReference.IKNmGperiWCF>(pStServidor, pStPuerto);
             com = wrapper.Channel;
         }
 

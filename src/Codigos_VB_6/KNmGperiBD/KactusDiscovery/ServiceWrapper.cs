@@ -7,10 +7,9 @@ namespace KactusDiscovery
     {
         public T Channel { get; private set; }
 
-        //valueA: servidor de aplicaciones, valueB: puerto TCP
-        public ServiceWrapper(String valueA, String valueB)
+        public ServiceWrapper(String pStServidor, String pStPuerto)
         {
-            string direccion = "net.tcp://" + valueA + ":" + valueB + "/" + typeof(T).Name.Substring(1);
+            string direccion = "net.tcp://" + pStServidor + ":" + pStPuerto + "/" + typeof(T).Name.Substring(1);
             var factory = new ChannelFactory<T>(new NetTcpBinding(SecurityMode.Transport), new EndpointAddress(direccion));
             Channel = factory.CreateChannel();
         }
