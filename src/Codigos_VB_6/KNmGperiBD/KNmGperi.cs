@@ -421,8 +421,7 @@ namespace KNmGperiBD
             try
             {
                 object[] pDataNew = (object[])pDataIN;
-                int intResult = com.GenerarRMT(pDataNew);
-                return intResult;
+                return com.GenerarRMT(pDataNew);
             }
             catch (FaultException ex)
             {
